@@ -7,6 +7,10 @@ namespace oil
         public static DataModel GetDataModelById(int id)
         {
             List<DataModel> list = (List<DataModel>)DataUtil.Deserialize("oil.db");
+            if (list == null)
+            {
+                list = new List<DataModel>();
+            }
             DataModel dataModel = new DataModel();
             foreach (var item in list)
             {

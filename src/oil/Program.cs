@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 
 namespace oil
 {
@@ -12,21 +11,29 @@ namespace oil
         public static int Main(string[] args)
         {
             string command = args.Length > 0 ? args[0] : "";
-            if (command == "add" && args.Length >= 6)
+            try
             {
-                return Add(args);
+                if (command == "add" && args.Length >= 6)
+                {
+                    return Add(args);
+                }
+                if (command == "list")
+                {
+                    return List();
+                }
+                if (command == "show" && args.Length >= 2)
+                {
+                    return Show(args[1]);
+                }
+                if (command == "export" && args.Length >= 2)
+                {
+                    return Export(args[1]);
+                }
             }
-            if (command == "list")
+            catch (Exception ex)
             {
-                return List();
-            }
-            if (command == "show" && args.Length >= 2)
-            {
-                return Show(args[1]);
-            }
-            if (command == "export" && args.Length >= 2)
-            {
-                return Export(args[1]);
+                Console.WriteLine("出错: " + ex.Message);
+                return 1;
             }
             Console.WriteLine("用法:");
             Console.WriteLine("  add <油号> <单价> <金额> <加油量> <里程> [备注]   记录一次加油");
@@ -85,11 +92,6 @@ namespace oil
             if (!DataUtil.IsInt(id))
             {
                 Console.WriteLine("编号必须是整数: " + id);
-                return 1;
-            }
-            if (!File.Exists(DbFile))
-            {
-                Console.WriteLine("还没有记录");
                 return 1;
             }
             DataModel model = DataAccess.GetDataModelById(Convert.ToInt32(id));

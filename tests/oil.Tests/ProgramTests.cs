@@ -41,6 +41,8 @@ namespace oil.Tests
         [Fact]
         public void ShowPrintsStoredFieldsAndRefusesUnknownId()
         {
+            Assert.Equal(1, Program.Main(new string[] { "show", "1" }));
+            Assert.Contains("没有编号为 1 的记录", output.ToString());
             Program.Main(new string[] { "add", "92#", "7.5", "300", "40", "12345", "first" });
             output.GetStringBuilder().Clear();
 
@@ -68,6 +70,17 @@ namespace oil.Tests
             Assert.Equal("编号\t油号\t单价\t金额\t加油量\t里程\t日期\t备注\t", lines[0]);
             Assert.Equal("1\t92#\t7.5\t300\t40\t12345\t" + DataUtil.GetDate() + "\tfirst\t", lines[1]);
             Assert.Equal(2, lines.Length);
+        }
+
+        [Fact]
+        public void FailedExportOrUnreadableDbIsReportedAndKeepsData()
+        {
+            Assert.Equal(1, Program.Main(new string[] { "export", Path.Combine("nodir", "out.xls") }));
+
+            File.WriteAllText("oil.db", "not a record list");
+            Assert.Equal(1, Program.Main(new string[] { "add", "92#", "7.5", "300", "40", "12345" }));
+            Assert.Equal("not a record list", File.ReadAllText("oil.db"));
+            Assert.Contains("出错", output.ToString());
         }
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using Xunit;
 
 namespace oil.Tests
@@ -12,15 +13,18 @@ namespace oil.Tests
             Assert.True(DataUtil.IsNumeric("-7.5"));
             Assert.False(DataUtil.IsNumeric("1.2.3"));
             Assert.False(DataUtil.IsNumeric("abc"));
+            Assert.False(DataUtil.IsNumeric(""));
+            Assert.False(DataUtil.IsNumeric("."));
             Assert.True(DataUtil.IsInt("+12"));
             Assert.False(DataUtil.IsInt("1.5"));
+            Assert.False(DataUtil.IsInt("-"));
         }
 
         [Fact]
-        public void GetRoundRoundsHalfAwayAndShiftsNegatives()
+        public void GetRoundRoundsHalfAwayFromZero()
         {
             Assert.Equal(1.3, DataUtil.GetRound(1.25, 1));
-            Assert.Equal(-1.2, DataUtil.GetRound(-1.26, 1));
+            Assert.Equal(-1.3, DataUtil.GetRound(-1.26, 1));
         }
 
         [Fact]
@@ -43,7 +47,7 @@ namespace oil.Tests
         }
 
         [Fact]
-        public void DeserializeReturnsNullForMissingFileAndForeignType()
+        public void DeserializeReturnsNullOnlyForMissingFile()
         {
             string path = Path.GetTempFileName();
             File.Delete(path);
@@ -51,8 +55,9 @@ namespace oil.Tests
 
             DataUtil.Serialize(path, new Dictionary<string, int> { { "a", 1 } });
             Assert.True(new FileInfo(path).Length > 0);
-            Assert.Null(DataUtil.Deserialize(path));
+            Assert.Throws<SerializationException>(() => DataUtil.Deserialize(path));
             File.Delete(path);
+            Assert.Throws<DirectoryNotFoundException>(() => DataUtil.Serialize(Path.Combine(path, "oil.db"), new List<DataModel>()));
         }
 
         [Fact]

@@ -14,33 +14,27 @@ namespace oil
         {
             if (val < 0)
             {
-                return Math.Round(val + 5 / Math.Pow(10, decimals + 1), decimals, MidpointRounding.AwayFromZero);
+                return Math.Round(val, decimals, MidpointRounding.AwayFromZero);
             }
             return Math.Round(val, decimals, MidpointRounding.AwayFromZero);
         }
 
         public static bool IsNumeric(string val)
         {
-            return Regex.IsMatch(val, @"^[+-]?\d*[.]?\d*$");
+            return Regex.IsMatch(val, @"^[+-]?(\d+[.]?\d*|[.]\d+)$");
         }
 
         public static bool IsInt(string val)
         {
-            return Regex.IsMatch(val, @"^[+-]?\d*$");
+            return Regex.IsMatch(val, @"^[+-]?\d+$");
         }
 
         public static void Serialize(string path, object obj)
         {
-            try
-            {
-                FileStream fs = new FileStream(path, FileMode.OpenOrCreate);
-                BinaryFormatter bin = new BinaryFormatter();
-                bin.Serialize(fs, obj);
-                fs.Close();
-            }
-            catch (Exception)
-            {
-            }
+            FileStream fs = new FileStream(path, FileMode.OpenOrCreate);
+            BinaryFormatter bin = new BinaryFormatter();
+            bin.Serialize(fs, obj);
+            fs.Close();
         }
 
         public static object Deserialize(string path)
@@ -54,7 +48,7 @@ namespace oil
                 obj = bin.Deserialize(fs);
                 fs.Close();
             }
-            catch (Exception)
+            catch (FileNotFoundException)
             {
             }
             return obj;
@@ -145,9 +139,6 @@ namespace oil
                     sw.WriteLine(myContent);
                     myContent = "";
                 }
-            }
-            catch (Exception)
-            {
             }
             finally
             {

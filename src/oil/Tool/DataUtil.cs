@@ -12,10 +12,6 @@ namespace oil
     {
         public static double GetRound(double val, int decimals)
         {
-            if (val < 0)
-            {
-                return Math.Round(val, decimals, MidpointRounding.AwayFromZero);
-            }
             return Math.Round(val, decimals, MidpointRounding.AwayFromZero);
         }
 

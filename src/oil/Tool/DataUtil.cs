@@ -71,9 +71,7 @@ namespace oil
         /// <returns></returns>
         public static string GetDate()
         {
-            string date = "";
-            date = string.Format("{0:yyyy-MM-dd}", DateTime.Now);
-            return date;
+            return string.Format("{0:yyyy-MM-dd}", DateTime.Now);
         }
 
         /// <summary>
@@ -83,9 +81,7 @@ namespace oil
         /// <returns></returns>
         public static string GetDate(DateTime dt)
         {
-            string date = "";
-            date = string.Format("{0:yyyy-MM-dd}", dt);
-            return date;
+            return string.Format("{0:yyyy-MM-dd}", dt);
         }
 
         /// <summary>
@@ -96,16 +92,9 @@ namespace oil
         /// <returns></returns>
         public static int BetweenDays(string beginDate, string endDate)
         {
-            int days = 0;
-
             DateTime dtBeginDate = Convert.ToDateTime(beginDate);
             DateTime dtEndDate = Convert.ToDateTime(endDate);
-            TimeSpan tsBeginDate = new TimeSpan(dtBeginDate.Ticks);
-            TimeSpan tsEndDate = new TimeSpan(dtEndDate.Ticks);
-            TimeSpan postTime = tsBeginDate.Subtract(tsEndDate).Duration();
-            days = postTime.Days;
-
-            return days;
+            return dtBeginDate.Subtract(dtEndDate).Duration().Days;
         }
         //将数据导出到excel
         public static void ExportDataToExcel(string fileName, string[] headText, List<string[]> data)
